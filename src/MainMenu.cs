@@ -85,6 +85,96 @@ public GUIStyle tryme;
 		}
 	}
 	
+	/// <summary>
+	/// Laid out at 1280x800 and scaled to the screen. The quit dialog, while open, takes the
+	/// whole screen; otherwise the mode buttons, settings and help.
+	/// </summary>
+	virtual public void OnGUI () {
+		float scaleX = Screen.width/native_width ;
+		float scaleY = Screen.height/native_height;
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scaleX, scaleY, 1));
+
+		GUI.DrawTexture(new Rect(0, 0, native_width, native_height), bg);
+		if(isquit){
+			GUI.DrawTexture(new Rect(340, 200, 600, 400), quit_bg);
+			GUI.DrawTexture(new Rect(440, 230, 400, 80), quit_heading);
+			if(GUI.Button(new Rect(400, 450, 200, 80), "", btnQuit)){
+				ButtonClick();
+				Application.Quit();
+			}
+			if(GUI.Button(new Rect(680, 450, 200, 80), "", btnQuit2)){
+				ButtonClick();
+				isquit = false;
+			}
+			return;
+		}
+
+		if(GUI.Button(new Rect(490, 250, 300, 90), "", btnTimeAttack))
+			StartMode("TimeAttackMode");
+		if(GUI.Button(new Rect(490, 370, 300, 90), "", btnTargetMode))
+			StartMode("TargetMode");
+		if(GUI.Button(new Rect(490, 490, 300, 90), "", btnRandomMode))
+			StartMode("RandomMode");
+
+		if(GUI.Button(new Rect(1140, 20, 100, 100), btnSetting, emptyStyle)){
+			ButtonClick();
+			isSettingsOpened = !(isSettingsOpened);
+			isHelpShown = false;
+		}
+		if(GUI.Button(new Rect(1020, 20, 100, 100), btnHelp, emptyStyle)){
+			ButtonClick();
+			isHelpShown = !(isHelpShown);
+			isSettingsOpened = false;
+		}
+
+		if(isSettingsOpened){
+			GUI.DrawTexture(new Rect(880, 130, 360, 260), settingBg);
+			if(GUI.Button(new Rect(920, 170, 280, 90), soundOnOff, emptyStyle)){
+				if(PlayerPrefs.GetString(Constants.SOUND).Equals("ON")){
+					PlayerPrefs.SetString(Constants.SOUND, "OFF");
+					soundOnOff = soundOff;
+				}else{
+					PlayerPrefs.SetString(Constants.SOUND, "ON");
+					soundOnOff = soundOn;
+				}
+				ButtonClick();
+			}
+			if(GUI.Button(new Rect(920, 280, 280, 90), musicOnOff, emptyStyle)){
+				if(PlayerPrefs.GetString(Constants.MUSIC).Equals("ON")){
+					PlayerPrefs.SetString(Constants.MUSIC, "OFF");
+					musicOnOff = musicOff;
+				}else{
+					PlayerPrefs.SetString(Constants.MUSIC, "ON");
+					musicOnOff = musicOn;
+				}
+				GameObject.Find("BgSound").GetComponent<AudioSource>().mute = !(PlayerPrefs.GetString(Constants.MUSIC).Equals("ON"));
+				ButtonClick();
+			}
+		}
+
+		if(isHelpShown){
+			GUI.DrawTexture(new Rect(40, 130, 420, 560), help);
+			scrollPosition = GUI.BeginScrollView(new Rect(60, 180, 380, 490), scrollPosition, new Rect(0, 0, 360, helpTex.height));
+			GUI.DrawTexture(new Rect(0, 0, 360, helpTex.height), helpTex);
+			GUI.EndScrollView();
+		}
+	}
+
+	/// <summary>
+	/// The chosen mode is what ModeController reads when the game scene starts.
+	/// </summary>
+	virtual public void StartMode (string mode) {
+		ButtonClick();
+		Constants.CURRENT_MODE = mode;
+		objLoader.SetActive(true);
+		Application.LoadLevel("Game");
+	}
+
+	virtual public void ButtonClick () {
+		if(PlayerPrefs.GetString(Constants.SOUND).Equals("ON"))
+			GetComponent< AudioSource >().PlayOneShot (buttonClick);
+	}
+
 	virtual public void Main () {
 	}
 }
