@@ -130,23 +130,11 @@ public GUIStyle tryme;
 		if(isSettingsOpened){
 			GUI.DrawTexture(new Rect(880, 130, 360, 260), settingBg);
 			if(GUI.Button(new Rect(920, 170, 280, 90), soundOnOff, emptyStyle)){
-				if(PlayerPrefs.GetString(Constants.SOUND).Equals("ON")){
-					PlayerPrefs.SetString(Constants.SOUND, "OFF");
-					soundOnOff = soundOff;
-				}else{
-					PlayerPrefs.SetString(Constants.SOUND, "ON");
-					soundOnOff = soundOn;
-				}
+				soundOnOff = Switch(Constants.SOUND) ? soundOn : soundOff;
 				ButtonClick();
 			}
 			if(GUI.Button(new Rect(920, 280, 280, 90), musicOnOff, emptyStyle)){
-				if(PlayerPrefs.GetString(Constants.MUSIC).Equals("ON")){
-					PlayerPrefs.SetString(Constants.MUSIC, "OFF");
-					musicOnOff = musicOff;
-				}else{
-					PlayerPrefs.SetString(Constants.MUSIC, "ON");
-					musicOnOff = musicOn;
-				}
+				musicOnOff = Switch(Constants.MUSIC) ? musicOn : musicOff;
 				GameObject.Find("BgSound").GetComponent<AudioSource>().mute = !(PlayerPrefs.GetString(Constants.MUSIC).Equals("ON"));
 				ButtonClick();
 			}
@@ -168,6 +156,14 @@ public GUIStyle tryme;
 		Constants.CURRENT_MODE = mode;
 		objLoader.SetActive(true);
 		Application.LoadLevel("Game");
+	}
+
+	/// <summary>
+	/// Switches a setting between "ON" and "OFF" and tells whether it is now ON.
+	/// </summary>
+	virtual public bool Switch (string key) {
+		PlayerPrefs.SetString(key, PlayerPrefs.GetString(key).Equals("ON") ? "OFF" : "ON");
+		return PlayerPrefs.GetString(key).Equals("ON");
 	}
 
 	virtual public void ButtonClick () {

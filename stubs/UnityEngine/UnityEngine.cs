@@ -82,15 +82,14 @@ namespace UnityEngine {
 
 	public class Object {
 		public string name;
-		public static T Instantiate<T> (T original) where T : Object {
-			if (!(original is GameObject g)) return (T)original.MemberwiseClone();
+		public static GameObject Instantiate (GameObject g) {
 			var copy = new GameObject(g.name + "(Clone)") { tag = g.tag };
 			foreach (var c in g.GetComponents<Component>().Where(c => !(c is Transform))) {
 				var k = (Component)c.MemberwiseClone();
 				k.gameObject = copy;
 				copy.components.Add(k);
 			}
-			return copy as T;
+			return copy;
 		}
 		public static void Destroy (Object o) { Engine.scene.Remove(o as GameObject); }
 	}
