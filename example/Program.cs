@@ -97,12 +97,10 @@ public static class Host {
 		m.small_target = Body("TargetSmall");
 		m.clok = Body("TargetClock");
 		m.plus_ten = Body("Plus_ten");
-		Body("Goal").AddComponent<AudioSource>();
+		Sounding("Goal", "net");
 		Body("Keeper").tag = "Keeper";
-		Body("Cylinder001").AddComponent<AudioSource>();
+		Sounding("Cylinder001", "post");
 		Body("miss");
-		GameObject.Find("Cylinder001").AddComponent<HitSound>().clip = new AudioClip { name = "post" };
-		GameObject.Find("Goal").AddComponent<HitSound>().clip = new AudioClip { name = "net" };
 
 		var ball = Body("Ball");
 		ball.tag = "Ball";
@@ -122,6 +120,13 @@ public static class Host {
 		var g = new GameObject(name);
 		g.AddComponent<Collider>();
 		return g;
+	}
+
+	/// <summary>A body whose HitSound plays that clip.</summary>
+	static void Sounding (string name, string clip) {
+		var g = Body(name);
+		g.AddComponent<AudioSource>();
+		g.AddComponent<HitSound>().clip = new AudioClip { name = clip };
 	}
 
 	/// <summary>Missing art: each Texture, GUIStyle and AudioClip field gets a blank one named after it.</summary>
