@@ -221,7 +221,6 @@ public class ModeController : MonoBehaviour {
 	/// switch only when the state changes.
 	/// </summary>
 	virtual public void Update () {
-		bool v = true;
 		if(isGamePaused){
 			if(!(pausePanel.activeSelf)){
 				playgame = false;
@@ -242,7 +241,7 @@ public class ModeController : MonoBehaviour {
 		}
 		
 		if(Constants.CURRENT_MODE.Equals("TargetMode")){
-			if(HowBouncy.istarget ==v){
+			if(HowBouncy.istarget){
 			tenper = true;
 				if(!(newTargetMod))
 				if(!(prog >= native_width))
@@ -251,7 +250,7 @@ public class ModeController : MonoBehaviour {
 			// Each miss costs native_width/10 = 128 px. At 128 px or less the bar drops to 0,
 			// target_high is saved if beaten, and the game ends. repp skips one penalty and is
 			// then cleared.
-			if(HowBouncy.miss ==v){
+			if(HowBouncy.miss){
 				if(!(repp))
 				if(!(prog <= 128))
 					prog -= (native_width/10);
@@ -273,11 +272,11 @@ public class ModeController : MonoBehaviour {
 			}
 		}else if(Constants.CURRENT_MODE.Equals("TimeAttackMode")){
 			// Time attack: a clock hit adds 10 seconds to rem_time for each frame isclok is set.
-			if(HowBouncy.isclok ==v)
+			if(HowBouncy.isclok)
 			rem_time += 10;
 		}else if(Constants.CURRENT_MODE.Equals("RandomMode")){
 			// Random mode: a clock hit refills 128 px, clamped so prog never passes 1280.
-			if(HowBouncy.isclok ==v)
+			if(HowBouncy.isclok)
 			if(!(prog >= native_width))
 				if(!(prog+ (native_width/10) <=native_width))
 				prog= native_width;
@@ -334,7 +333,7 @@ public class ModeController : MonoBehaviour {
 		float scaleX = Screen.width/native_width ;
 		float scaleY = Screen.height/native_height;
 		
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3((float)(scaleX), (float)(scaleY), 1));
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scaleX, scaleY, 1));
 		
 		if(!GameController.isreplay && !GameController.showReplyCams && playgame && !(isGameOver)  && GUI.Button(new Rect(1280-pause.width- 40, Screen.height/50, pause.width+ 10, pause.height+ 10),"", guiSkin.customStyles[0])){
 			isGamePaused = true;
