@@ -205,9 +205,9 @@ public class ModeController : MonoBehaviour {
 		
 		
 		
-		if(PlayerPrefs.GetString("Sound").Equals(string.Empty))
-			PlayerPrefs.SetString("Sound", "ON");
-		if(PlayerPrefs.GetString("Sound").Equals("ON"))
+		if(PlayerPrefs.GetString(Constants.SOUND).Equals(string.Empty))
+			PlayerPrefs.SetString(Constants.SOUND, "ON");
+		if(PlayerPrefs.GetString(Constants.SOUND).Equals("ON"))
 			onOffTex = onBtnTex;
 		else
 			onOffTex = offBtnTex;
@@ -252,7 +252,7 @@ public class ModeController : MonoBehaviour {
 			// then cleared.
 			if(HowBouncy.miss){
 				if(!(repp))
-				if(!(prog <= 128))
+				if(!(prog <= native_width/10))
 					prog -= (native_width/10);
 				else
 				{prog = 0;
@@ -335,7 +335,7 @@ public class ModeController : MonoBehaviour {
 		
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scaleX, scaleY, 1));
 		
-		if(!GameController.isreplay && !GameController.showReplyCams && playgame && !(isGameOver)  && GUI.Button(new Rect(1280-pause.width- 40, Screen.height/50, pause.width+ 10, pause.height+ 10),"", guiSkin.customStyles[0])){
+		if(!GameController.isreplay && !GameController.showReplyCams && playgame && !(isGameOver)  && GUI.Button(new Rect(native_width-pause.width- 40, Screen.height/50, pause.width+ 10, pause.height+ 10),"", guiSkin.customStyles[0])){
 			isGamePaused = true;
 			if(PlayerPrefs.GetString(Constants.SOUND).Equals("ON"))
 			GetComponent< AudioSource >().PlayOneShot (gpause);
@@ -360,7 +360,7 @@ public class ModeController : MonoBehaviour {
 		
 			if(Constants.CURRENT_MODE.Equals("TimeAttackMode")){
 				if(PlayerPrefs.GetInt("time_attack_mode")==0 && playgame)
-					GUI.DrawTexture(new Rect(325, 220, 1280-638, 800-280),first);
+					GUI.DrawTexture(new Rect(325, 220, native_width-638, native_height-280),first);
 					wid=20;
 		heit=70;
 			
@@ -402,18 +402,18 @@ public class ModeController : MonoBehaviour {
 					
 		}else if(Constants.CURRENT_MODE.Equals("TargetMode")){
 		        if(PlayerPrefs.GetInt("target_mode")==0 && playgame)
-					GUI.DrawTexture(new Rect(325, 220, 1280-638, 800-280),first);
+					GUI.DrawTexture(new Rect(325, 220, native_width-638, native_height-280),first);
 					wid=50;
 		heit=100;
 			
 				if(!(GameController.isreplay) && !(GameController.showReplyCams)){
-			GUI.DrawTexture(new Rect(0, 800-30, 1280, 30),back_life);
-					GUI.DrawTexture(new Rect(0, 800-30, prog, 30),life);
+			GUI.DrawTexture(new Rect(0, native_height-30, native_width, 30),back_life);
+					GUI.DrawTexture(new Rect(0, native_height-30, prog, 30),life);
 						
 						// OnGUI can run several times per frame, so the 50-count lasts 50 GUI
 						// calls rather than 50 frames.
 						if(tenper && cnt <= 50){
-							GUI.Label(new Rect(prog,800-80,50,30),"10% Increase",labelStyle);
+							GUI.Label(new Rect(prog,native_height-80,50,30),"10% Increase",labelStyle);
 							cnt--;
 									if(cnt==0){
 							cnt = 50;
@@ -425,13 +425,13 @@ public class ModeController : MonoBehaviour {
 		high = target_high;
 		}else if(Constants.CURRENT_MODE.Equals("RandomMode")){
 			  if(PlayerPrefs.GetInt("random_mode")==0 && playgame)
-					GUI.DrawTexture(new Rect(325, 220, 1280-638, 800-280),first);
+					GUI.DrawTexture(new Rect(325, 220, native_width-638, native_height-280),first);
 					wid=50;
 		heit=100;
 			
 			if(!(GameController.isreplay) && !(GameController.showReplyCams)){
-			GUI.DrawTexture(new Rect(0, 800-30, 1280, 30),back_life);
-					GUI.DrawTexture(new Rect(0, 800-30, prog, 30),life);
+			GUI.DrawTexture(new Rect(0, native_height-30, native_width, 30),back_life);
+					GUI.DrawTexture(new Rect(0, native_height-30, prog, 30),life);
 						}
 			
 		high = random_high;
