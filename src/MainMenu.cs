@@ -67,8 +67,7 @@ public GUIStyle tryme;
 		
 		// This needs a scene object named BgSound, because Find returns null without one.
 		if(!(PlayerPrefs.GetString(Constants.MUSIC).Equals("ON"))){
-			GameObject go = GameObject.Find("BgSound");
-			go.GetComponent<AudioSource>().mute = true;
+			GameObject.Find("BgSound").GetComponent<AudioSource>().mute = true;
 		}
 	}
 	
