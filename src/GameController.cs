@@ -24,7 +24,7 @@ public class GameController : MonoBehaviour {
 	/// ModeController's Update sees it, and only then scored in LateUpdate.
 	/// </summary>
 	virtual public void Update () {
-		isResult = HowBouncy.oioi || HowBouncy.istarget || HowBouncy.miss;
+		isResult = HowBouncy.isgoal || HowBouncy.istarget || HowBouncy.miss;
 	}
 
 	/// <summary>
@@ -38,7 +38,7 @@ public class GameController : MonoBehaviour {
 			score += HowBouncy.small ? 1000 : (HowBouncy.med ? 500 : 100);
 		else if(HowBouncy.isclok)
 			score += 10;
-		else if(HowBouncy.oioi)
+		else if(HowBouncy.isgoal)
 			score += 20;
 
 		if(Constants.CURRENT_MODE.Equals("TimeAttackMode"))

@@ -5,7 +5,7 @@ using System.Collections;
 public class HowBouncy : MonoBehaviour {	
 	public float bounciness;
 	[System.NonSerialized]
-	public static bool oioi= false ;
+	public static bool isgoal= false ;
 	[System.NonSerialized]
 	public static bool miss= false ;
 	[System.NonSerialized]
@@ -45,7 +45,7 @@ public class HowBouncy : MonoBehaviour {
 	/// </summary>
 	virtual public void Start () {
 		
-	oioi = false;
+	isgoal = false;
 	miss= false;
 	istarget = false;
 	isclok = false;
@@ -143,7 +143,7 @@ public class HowBouncy : MonoBehaviour {
 			if(!(GameController.isreplay))
 			Instantiate(golpopup);
 		yield return new WaitForSeconds (2);
-			oioi = true;
+			isgoal = true;
 		}
 		}else if((other.gameObject.name)=="TargetClock" || (other.gameObject.name)=="Plus_ten" )
 		{
@@ -154,9 +154,9 @@ public class HowBouncy : MonoBehaviour {
 			if(!(GameController.isreplay))
 			Instantiate(tenpopup);
 		yield return new WaitForSeconds (2);
-			// A clock or Plus_ten hit raises both isclok and oioi.
+			// A clock or Plus_ten hit raises both isclok and isgoal.
 			isclok = true;
-			oioi = true;
+			isgoal = true;
 		}
 		}
 		}

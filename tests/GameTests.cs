@@ -69,10 +69,10 @@ public class HowBouncyTests : Play {
 	public void StartSetsBouncinessAndResetsTheSharedCounters () {
 		Begin("Game", "TargetMode");
 		HowBouncy.tar_count = 3;
-		HowBouncy.oioi = true;
+		HowBouncy.isgoal = true;
 		Host.Wait(0);
 		Assert.Equal(0, HowBouncy.tar_count);
-		Assert.False(HowBouncy.oioi);
+		Assert.False(HowBouncy.isgoal);
 		Assert.Equal(0.6f, GameObject.Find("Ball").GetComponent<Collider>().material.bounciness);
 	}
 
@@ -110,13 +110,13 @@ public class HowBouncyTests : Play {
 		Host.Wait(0);
 		Host.Hit("Goal");
 		Host.Hit("TargetSmall");
-		Until(() => HowBouncy.oioi);
+		Until(() => HowBouncy.isgoal);
 		Assert.False(HowBouncy.isclok);
 		Host.Wait(0);
 		Host.Hit("TargetClock");
 		Host.Hit("TargetMedium");
 		Until(() => HowBouncy.isclok);
-		Assert.True(HowBouncy.oioi);
+		Assert.True(HowBouncy.isgoal);
 		Assert.Equal(new[] { 1, 1, 0, 0 }, new[] { "golpopup", "tenpopup", "tenhundred_popup", "fhundred_popup" }.Select(Clones));
 	}
 
