@@ -175,8 +175,8 @@ public class ModeController : MonoBehaviour {
 			med_target.SetActive(false);
 			plus_ten.SetActive(true);
 			clok.SetActive(false);
-			// In Random mode, func_name drains the life bar once a second.
-			InvokeRepeating("func_name", 0, 1);
+			// In Random mode, DrainLife drains the life bar once a second.
+			InvokeRepeating("DrainLife", 0, 1);
 		}
 
 			
@@ -291,7 +291,7 @@ public class ModeController : MonoBehaviour {
 	/// about 120 seconds. At 0 it saves random_high if beaten, ends the game and cancels the
 	/// repeat.
 	/// </summary>
-	virtual public void func_name () {
+	virtual public void DrainLife () {
 			if(playgame &&  !(GameController.isreplay) && !(GameController.showReplyCams))
 				if(!(prog <= 0))
 			{
@@ -305,7 +305,7 @@ public class ModeController : MonoBehaviour {
 						}
 						
 						Debug.Log("GAME OVER");
-						CancelInvoke("func_name");
+						CancelInvoke("DrainLife");
 					isGameOver = true;
 				ScorePanel.SetActive(false);
 						if(PlayerPrefs.GetString(Constants.SOUND).Equals("ON"))
