@@ -186,13 +186,13 @@ namespace UnityEngine {
 			var s = matrix.scale;
 			return new Rect((r.x + offset.x) * s.x, (r.y + offset.y) * s.y, r.width * s.x, r.height * s.y);
 		}
-		static void Draw (string what, Rect r) {
+		static Rect Draw (string what, Rect r) {
 			var p = ToScreen(r);
 			if (Engine.repaint) Engine.drawn.Add(what + " at " + p.x + "," + p.y + " " + p.width + "x" + p.height);
+			return p;
 		}
 		static bool Pressed (string what, Rect r) {
-			Draw(what, r);
-			var p = ToScreen(r);
+			var p = Draw(what, r);
 			var c = Engine.click;
 			if (c == null || c.Value.x < p.x || c.Value.y < p.y || c.Value.x > p.x + p.width || c.Value.y > p.y + p.height) return false;
 			Engine.click = null;
